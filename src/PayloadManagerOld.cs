@@ -1,0 +1,60 @@
+using System;
+using Helper.Threading.Collections;
+using System.Runtime.InteropServices;
+
+namespace Helper.Net.RUDP
+{
+    internal static class PayloadManagerOld
+    {
+        private static LockFreeQueue<WeakReference>[] _blocks;
+
+        static PayloadManagerOld()
+        {
+            // Channel values are used directly as indexes, so each must be below 157.
+            _blocks = new LockFreeQueue<WeakReference>[157];
+            foreach (var channel in (int[])Enum.GetValues(typeof(RUDPPacketChannel)))
+                _blocks[channel] = new LockFreeQueue<WeakReference>();
+        }      
+        public static Byte[] Allocate(RUDPPacketChannel channel, int size)
+        {
+            WeakReference queueItem;
+            Byte[] block = null;
+
+            //pinning 초기화
+            if (!_blocks[(int)channel].TryDequeue(out queueItem))
+            {
+                // An empty queue is filled with ten pinned buffers of this size, and a separate
+                // new pinned buffer is returned to the caller.
+                for (int i = 0; i < 10; ++i)
+                {
+                    Byte[] newBlock = new Byte[size];
+                    GCHandle handle = GCHandle.Alloc(newBlock, GCHandleType.Pinned);
+                    _blocks[(int)channel].Enqueue(new WeakReference(newBlock));
+                } //initialization
+
+                //pinning
+                Byte[] newpinnedblock = new Byte[size];
+                GCHandle handle2 = GCHandle.Alloc(newpinnedblock, GCHandleType.Pinned);
+                return newpinnedblock;
+            }
+
+            if (queueItem.IsAlive)
+                block = (Byte[])queueItem.Target;
+            // A collected buffer is skipped by dequeuing again.
+            if (block == null)
+                return Allocate(channel, size);
+
+            // Array.Resize returns a new, unpinned array when the size differs.
+            if (block.Length != size)
+                Array.Resize(ref block, size);
+
+            return block;
+        }
+
+        public static void Deallocate(RUDPPacketChannel channel, Byte[] block)
+        {
+            var q = _blocks[(int)channel];
+            q.Enqueue(new WeakReference(block));
+        }
+    }
+}
