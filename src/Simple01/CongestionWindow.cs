@@ -1,7 +1,5 @@
 using System;
 using System.Net.Sockets;
-using Helper.TimeRoutines;
-using Helper.Net.RUDP01;
 
 namespace Helper.Net.RUDP.Simple01
 {

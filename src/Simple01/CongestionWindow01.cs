@@ -1,6 +1,4 @@
 using System.Net.Sockets;
-using Helper.TimeRoutines;
-using Helper.Net.RUDP01;
 
 namespace Helper.Net.RUDP.Simple01
 {

@@ -1,4 +1,3 @@
-using Helper.TimeRoutines;
 
 namespace Helper.Net.RUDP.UDT
 {
