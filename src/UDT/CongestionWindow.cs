@@ -1,4 +1,3 @@
-
 namespace Helper.Net.RUDP.UDT
 {
     /// <summary>
