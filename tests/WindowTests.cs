@@ -49,6 +49,8 @@ namespace Helper.Net.RUDP.Tests
             // Drops to MIN_CWIND and restarts slow start, where BETA is held at MIN_CWIND.
             window.OnResend_UpdateWindow();
             Assert.Equal(CongestionWindow01.MIN_CWIND, window._cwnd);
+            window.OnACK_UpdateWindow(Packet(300, 3000));
+            Assert.Equal(3100, window._cwnd);
             window.OnResend_UpdateWindow();
             Assert.Equal(CongestionWindow01.MIN_CWIND, window._cwnd);
 
