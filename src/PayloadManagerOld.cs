@@ -1,6 +1,5 @@
 using System;
 using Helper.Threading.Collections;
-using System.Runtime.InteropServices;
 
 namespace Helper.Net.RUDP
 {
@@ -27,14 +26,12 @@ namespace Helper.Net.RUDP
                 // new pinned buffer is returned to the caller.
                 for (int i = 0; i < 10; ++i)
                 {
-                    Byte[] newBlock = new Byte[size];
-                    GCHandle handle = GCHandle.Alloc(newBlock, GCHandleType.Pinned);
+                    Byte[] newBlock = GC.AllocateArray<Byte>(size, pinned: true);
                     _blocks[(int)channel].Enqueue(new WeakReference(newBlock));
                 } //initialization
 
                 //pinning
-                Byte[] newpinnedblock = new Byte[size];
-                GCHandle handle2 = GCHandle.Alloc(newpinnedblock, GCHandleType.Pinned);
+                Byte[] newpinnedblock = GC.AllocateArray<Byte>(size, pinned: true);
                 return newpinnedblock;
             }
 

@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.CompilerServices;
 using Helper.Net.RUDP;
 using Xunit;
 
@@ -26,6 +28,17 @@ namespace Helper.Net.RUDP.Tests
             var resized = PayloadManagerOld.Allocate(RUDPPacketChannel.Ack, 40);
             Assert.Equal(40, resized.Length);
             Assert.Equal(7, resized[0]);
+
+            // A buffer the caller drops is held by no pin and can be collected.
+            var dropped = AllocateAndDrop(RUDPPacketChannel.Unreliable, 100);
+            GC.Collect();
+            Assert.False(dropped.IsAlive);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakReference AllocateAndDrop(RUDPPacketChannel channel, int size)
+        {
+            return new WeakReference(PayloadManagerOld.Allocate(channel, size));
         }
     }
 }
