@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Helper.Net.RUDP;
 using Xunit;
 
 namespace Helper.Net.RUDP.Tests

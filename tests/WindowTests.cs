@@ -1,4 +1,3 @@
-using Helper.Net.RUDP;
 using Helper.Net.RUDP.Simple01;
 using Xunit;
 

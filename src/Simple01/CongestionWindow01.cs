@@ -1,5 +1,3 @@
-using System.Net.Sockets;
-
 namespace Helper.Net.RUDP.Simple01
 {
     internal sealed class CongestionWindow01 : AbstractWindow
