@@ -21,7 +21,6 @@ namespace Helper.Net.RUDP.UDT
 
         internal override void OnSend_UpdateWindow(int payloadLength)
         {
-            ;
         }
 
         internal override void OnACK_UpdateWindow(RUDPOutgoingPacket packet)
