@@ -31,8 +31,7 @@ namespace Helper.Net.RUDP
                 } //initialization
 
                 //pinning
-                Byte[] newpinnedblock = GC.AllocateArray<Byte>(size, pinned: true);
-                return newpinnedblock;
+                return GC.AllocateArray<Byte>(size, pinned: true);
             }
 
             if (queueItem.IsAlive)
@@ -50,8 +49,7 @@ namespace Helper.Net.RUDP
 
         public static void Deallocate(RUDPPacketChannel channel, Byte[] block)
         {
-            var q = _blocks[(int)channel];
-            q.Enqueue(new WeakReference(block));
+            _blocks[(int)channel].Enqueue(new WeakReference(block));
         }
     }
 }
